@@ -294,8 +294,13 @@ public class MonsterAI : MonoBehaviour
 
         if (isChasing)
         {
-            // A chase that resumes during a fade-out stops the fade-out but leaves the volume
-            // where it was, because the fade-in only starts when the sound is not playing.
+            // A chase that resumes during a fade-out turns it into a fade-in from the volume
+            // reached so far.
+            if (isFadingOut)
+            {
+                isFadingIn = true;
+                chaseLoopFadeTimer = chaseLoopSound.volume * chaseLoopFadeSpeed;
+            }
             isFadingOut = false;
             
             if (!chaseLoopSound.isPlaying)
@@ -562,8 +567,11 @@ public class MonsterAI : MonoBehaviour
             
             Debug.Log($"Monster attacked player for {attackDamage} damage!");
         }
-        else if (attackTimer > 0)
+        else if (attackTimer > 0 && currentState != "attack")
         {
+            // The attack state set by a hit lasts through its cooldown, so the attack animation is
+            // not cross-faded to idle on the next frame; a player who comes back into reach during
+            // the cooldown gets the cooldown state.
             currentState = "attackCooldown";
         }
     }

@@ -29,6 +29,7 @@ public class MonsterAITests
 
         Run(1.3f);
         Assert.Equal(150, health.currentHealth);
+        Assert.Equal("KRIT ATTACK", State(monster));
         Run(0.3f);
         Assert.Equal(50, health.currentHealth);
         Assert.False(health.isDead);
