@@ -56,8 +56,8 @@ public class DoubleDoor : MonoBehaviour
         float targetAngle = isOpen ? openAngle : 0f;
         if (doorType == DoorType.Left)
         {
-            // Left leaves swing to -90 so a double door's leaves open opposite ways.
-            targetAngle = isOpen ? -90f : 0f;
+            // Left leaves swing to -openAngle so a double door's leaves open opposite ways.
+            targetAngle = isOpen ? -openAngle : 0f;
         }
 
         while (!Mathf.Approximately(currentAngle, targetAngle))
